@@ -99,7 +99,7 @@ public class CompanyTitle : MonoBehaviour
         ThirdWord.GetComponent<Animator>().enabled = false; 
         ForthWord.GetComponent<Animator>().enabled = false; 
         _fadeOff = true;
-        // Fades to opaque and holds 0.05 s before going idle, which Update uses to load the menu.
+        // Fades to opaque and holds 0.05 s before going idle, which Update uses to show the kid profile.
         Panel_fade.GetComponent<FadeImage>().setstate(FadeImage.fadestate.FADE_IN, 0.05f,FadeImage.fadestate.IDLE);
     }
 
@@ -197,10 +197,10 @@ public class CompanyTitle : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Each flag is cleared after loading so the scene load is requested only once per fade.
+        // Each flag is cleared once acted on, so each fade's end is handled only once.
         if (_fadeOff && Panel_fade.GetComponent<FadeImage>().current_state == FadeImage.fadestate.IDLE)
         {
-            SceneManager.LoadScene("MainMenu");
+            ActivateKidsProfile();
             _fadeOff = false;
         }
         
