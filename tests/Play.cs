@@ -13,7 +13,7 @@ using Xunit;
 /// </summary>
 public abstract class Play
 {
-    static Play() => Engine.dataFolder = Path.Combine(Path.GetTempPath(), $"balloon-tests-{Environment.ProcessId}");
+    static Play() => Engine.dataFolder = Path.Combine(Path.GetTempPath(), "balloon-tests");
 
     protected Play()
     {
