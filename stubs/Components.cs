@@ -96,14 +96,9 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        public readonly Shader shader;
         readonly Dictionary<int, float> floats = new Dictionary<int, float>();
 
-        public Material(Shader shader)
-        {
-            this.shader = shader;
-            name = shader.name;
-        }
+        public Material(Shader shader) => name = shader.name;
 
         public void SetFloat(int nameID, float value) => floats[nameID] = value;
         public float GetFloat(int nameID) => floats.TryGetValue(nameID, out var v) ? v : 0f;

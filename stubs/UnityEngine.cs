@@ -9,8 +9,8 @@ using System.Linq;
 namespace UnityEngine
 {
     [Flags] public enum HideFlags { None = 0, DontSave = 52 }
-    public enum KeyCode { None, Escape, UpArrow, DownArrow }
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum KeyCode { Escape, UpArrow, DownArrow }
+    public enum ForceMode { Acceleration }
 
     public class Object
     {
