@@ -245,16 +245,18 @@ public static class Scenes
     }
 
     /// <summary>A prefab: copied by the scripts, never run itself.</summary>
+    static GameObject Prefab(string name) => Engine.Prefab(Sprite(name, name.ToLowerInvariant(), 0f, 0f).gameObject);
+
     static GameObject Mover(string name, Vector3 direction)
     {
-        var go = Engine.Prefab(Sprite(name, name.ToLowerInvariant(), 0f, 0f).gameObject);
+        var go = Prefab(name);
         go.AddComponent<AutoMove>().Direction = direction;
         return go;
     }
 
     static GameObject Fader(string name)
     {
-        var go = Engine.Prefab(Sprite(name, name.ToLowerInvariant(), 0f, 0f).gameObject);
+        var go = Prefab(name);
         var fade = go.AddComponent<AutoMoveFade>();
         (fade.Direction, fade.Speed, fade.FadeSpeed) = (new Vector3(0, 1, 0), 1f, 0.5f);
         return go;

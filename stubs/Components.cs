@@ -195,7 +195,7 @@ namespace UnityEngine
         public static bool Raycast(Ray ray, out RaycastHit hitInfo)
         {
             hitInfo = new RaycastHit { distance = float.PositiveInfinity };
-            foreach (var box in Engine.Objects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<BoxCollider>()))
+            foreach (var box in Engine.Active<BoxCollider>())
                 if (box.enabled && box.Hit(ray, out var d) && d < hitInfo.distance)
                     hitInfo = new RaycastHit { collider = box, distance = d };
             return hitInfo.collider != null;

@@ -44,8 +44,10 @@ namespace UnityEngine
         internal static IEnumerable<GameObject> Walk(Transform t) =>
             new[] { t.gameObject }.Concat(t.children.ToList().SelectMany(Walk));
 
-        static List<MonoBehaviour> Behaviours() =>
-            Objects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<MonoBehaviour>()).Where(b => b.enabled).ToList();
+        /// <summary>The components of type T on the scene's active objects.</summary>
+        internal static IEnumerable<T> Active<T>() => Objects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<T>());
+
+        static List<MonoBehaviour> Behaviours() => Active<MonoBehaviour>().Where(b => b.enabled).ToList();
 
         /// <summary>Sends a message, such as OnApplicationFocus, to every active script.</summary>
         public static void Broadcast(string message, params object[] args)
@@ -72,7 +74,7 @@ namespace UnityEngine
             {
                 Time.deltaTime = FixedStep;
                 foreach (var b in Behaviours().Where(b => b.started)) Send(b, "FixedUpdate");
-                foreach (var body in Objects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Rigidbody>())) body.Step(FixedStep);
+                foreach (var body in Active<Rigidbody>()) body.Step(FixedStep);
             }
             Time.deltaTime = frameTime;
 
