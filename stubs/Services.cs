@@ -51,10 +51,10 @@ namespace UnityEngine
         internal WebCamDevice(string name, bool isFrontFacing) { this.name = name; this.isFrontFacing = isFrontFacing; }
     }
 
-    /// <summary>Stands in for the phone's cameras: a front and a back one, whose frames the stand-in draws.</summary>
+    /// <summary>Stands in for the phone's cameras: a back and a front one, listed in that order as on Android phones, whose frames the stand-in draws.</summary>
     public class WebCamTexture : Texture
     {
-        public static WebCamDevice[] devices => new[] { new WebCamDevice("Front Camera", true), new WebCamDevice("Back Camera", false) };
+        public static WebCamDevice[] devices => new[] { new WebCamDevice("Back Camera", false), new WebCamDevice("Front Camera", true) };
 
         public bool isPlaying { get; private set; }
         int shownFrame;

@@ -90,8 +90,10 @@ public class TitleTests : Play
         Run("scene Title", "wait 6", "press CompanyTitle EnableCamera");
         Assert.False(Find("Panel_kidProfile").activeSelf);
         Assert.Equal("Front Camera", Get<RawImage>("CameraLive").texture.name);
-        Run("press CompanyTitle ToggleCamera", "press CompanyTitle ToggleCamera");
+        Run("press CompanyTitle ToggleCamera");
         Assert.Equal("Back Camera", Get<RawImage>("CameraLive").texture.name);
+        Run("press CompanyTitle ToggleCamera");
+        Assert.Equal("Front Camera", Get<RawImage>("CameraLive").texture.name);
 
         Run("press CompanyTitle CamClick");
         Assert.Equal((Screen.width, Screen.width), PngSize(photo));
