@@ -123,8 +123,12 @@ public class CompanyTitle : MonoBehaviour
                 WT = new WebCamTexture(device.name, 256, 256);
                 WT.Play();
                 CameraLive.texture = WT;
+                // Only the first front camera is opened.
+                return;
             }
         }
+        // Without a front camera, ToggleCamera opens the first one.
+        ToggleCamera();
     }
 
     public void ToggleCamera()
@@ -132,7 +136,7 @@ public class CompanyTitle : MonoBehaviour
         WebCamDevice[] devices = WebCamTexture.devices;
         if(devices.Length > 0)
         {
-            WT.Stop();
+            if (WT != null) WT.Stop();
             // With one camera this always reopens device 0; otherwise it alternates between the
             // first two.
             if(_camid == 0 || devices.Length < 2)
@@ -169,6 +173,8 @@ public class CompanyTitle : MonoBehaviour
 
     public void CamClick()
     {
+        // Without any camera there is nothing to capture.
+        if (WT == null) return;
         // Pausing freezes the preview while the frame is read; Play resumes it.
         WT.Pause();
         
@@ -180,17 +186,25 @@ public class CompanyTitle : MonoBehaviour
         var bytes = ProfilePic.EncodeToPNG();
 
         
-        // FileMode.Create overwrites the previous photo each time.
-        FileStream fs = new FileStream(Application.dataPath+"/Resources/playerpic.png", FileMode.Create);
-        BinaryWriter bw = new BinaryWriter(fs);
-        bw.Write(bytes);
-        fs.Close();
-        WT.Play();
+        // FileMode.Create overwrites the previous photo each time. The file is closed and the
+        // preview resumes even when the write fails.
+        try
+        {
+            using (FileStream fs = new FileStream(Application.dataPath+"/Resources/playerpic.png", FileMode.Create))
+            {
+                BinaryWriter bw = new BinaryWriter(fs);
+                bw.Write(bytes);
+            }
+        }
+        finally
+        {
+            WT.Play();
+        }
     }
 
     public void CloseCam()
     {
-        WT.Stop();
+        if (WT != null) WT.Stop();
         Panel_Camera.SetActive(false);
         Panel_kidProfile.SetActive(true);
     }

@@ -3,7 +3,7 @@ using UnityEngine;
 public class ExampleWheelController : MonoBehaviour
 {
     /// <summary>
-    /// Caching the property ID avoids a string lookup every frame.
+    /// Caching the property ID avoids a string lookup every physics step.
     /// </summary>
     static class Uniforms
     {
@@ -22,7 +22,7 @@ public class ExampleWheelController : MonoBehaviour
         m_Rigidbody.maxAngularVelocity = 100f;
     }
 
-    void Update()
+    void FixedUpdate()
     {
         if (Input.GetKey(KeyCode.UpArrow))
         {

@@ -418,9 +418,9 @@ public class Tutorial : MonoBehaviour {
             default:
                 break;
         }
-        // This runs in every state, and Android's back button reports as Escape. GetKey is true on
-        // every frame the key is held.
-        if (Input.GetKey(KeyCode.Escape))
+        // Android's back button reports as Escape. It pauses only play, so game over, completion
+        // and a pending scene load stay. GetKey is true on every frame the key is held.
+        if (_state == TutorialState.PLAY && Input.GetKey(KeyCode.Escape))
             OnPause();
     }
 
@@ -535,22 +535,23 @@ public class Tutorial : MonoBehaviour {
     #endregion
 
     /// <summary>
-    /// Regaining focus always returns to PLAY with time running.
+    /// Regaining focus returns to PLAY with time running only from the pause that backgrounding
+    /// made, which shows no pause panel.
     /// </summary>
     private void OnApplicationFocus(bool hasFocus)
     {
-        if (hasFocus)
+        if (hasFocus && _state == TutorialState.PAUSE && !Panel_Pause.activeSelf)
         {
             _state = TutorialState.PLAY;
             Time.timeScale = 1;
         }
     }
     /// <summary>
-    /// Backgrounding stops time without showing the pause panel.
+    /// Backgrounding stops play's time without showing the pause panel.
     /// </summary>
     void OnApplicationPause(bool pauseStatus)
     {
-        if (pauseStatus)
+        if (pauseStatus && _state == TutorialState.PLAY)
         {
             _state = TutorialState.PAUSE;
             Time.timeScale = 0;

@@ -91,6 +91,7 @@ public class UImanager : MonoBehaviour
         screenTexture.Apply();
 
         byte[] dataToSave = screenTexture.EncodeToPNG();
+        Destroy(screenTexture);
         // Time.time in the name keeps successive shares from overwriting each other.
         string destination = Path.Combine(Application.persistentDataPath, "screenshot" + Time.time.ToString() + ".png");
         File.WriteAllBytes(destination, dataToSave);
@@ -107,7 +108,7 @@ public class UImanager : MonoBehaviour
             AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject>("parse", "file://" + destination);
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), uriObject);
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), "POP BALLOONS for your kids");
-            intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
+            intentObject.Call<AndroidJavaObject>("setType", "image/png");
 
             AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");

@@ -54,7 +54,7 @@ namespace UnityEngine
     /// <summary>Stands in for the phone's cameras: a back and a front one, listed in that order as on Android phones, whose frames the stand-in draws.</summary>
     public class WebCamTexture : Texture
     {
-        public static WebCamDevice[] devices => new[] { new WebCamDevice("Back Camera", false), new WebCamDevice("Front Camera", true) };
+        public static WebCamDevice[] devices = new[] { new WebCamDevice("Back Camera", false), new WebCamDevice("Front Camera", true) };
 
         public bool isPlaying { get; private set; }
         int shownFrame;

@@ -103,4 +103,24 @@ public class TitleTests : Play
         Assert.False(Find("Panel_Camera").activeSelf);
         Assert.True(Find("Panel_kidProfile").activeSelf);
     }
+
+    [Fact]
+    public void WithoutAFrontCameraTheFirstOneIsOpenedAndWithoutAnyTheCameraStillCloses()
+    {
+        var devices = WebCamTexture.devices;
+        try
+        {
+            WebCamTexture.devices = devices.Where(d => !d.isFrontFacing).ToArray();
+            Run("scene Title", "wait 6", "press CompanyTitle EnableCamera");
+            Assert.Equal("Back Camera", Get<RawImage>("CameraLive").texture.name);
+            Run("press CompanyTitle ToggleCamera", "press CompanyTitle CamClick", "key Escape");
+            Assert.False(((WebCamTexture)Get<RawImage>("CameraLive").texture).isPlaying);
+            Assert.True(Find("Panel_kidProfile").activeSelf);
+
+            WebCamTexture.devices = new WebCamDevice[0];
+            Run("scene Title", "wait 6", "press CompanyTitle EnableCamera", "press CompanyTitle CamClick", "key Escape");
+            Assert.True(Find("Panel_kidProfile").activeSelf);
+        }
+        finally { WebCamTexture.devices = devices; }
+    }
 }

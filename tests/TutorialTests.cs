@@ -87,7 +87,10 @@ public class TutorialTests : Play
         Assert.False(tutorial);
         Assert.True(Get<AudioSource>("Music").mute);
 
-        Run("key Escape", "press Tutorial OnQuit", "wait 0.5");
+        Run("key Escape", "background", "focus");
+        Assert.Equal((0f, Tutorial.TutorialState.PAUSE), (Time.timeScale, Get<Tutorial>("Tutorial").GetState()));
+        Assert.True(Find("Panel_Pause").activeSelf);
+        Run("press Tutorial OnQuit", "key Escape", "focus", "wait 0.5");
         Assert.Equal(("MainMenu", 1f), (Scene, Time.timeScale));
     }
 
@@ -105,6 +108,9 @@ public class TutorialTests : Play
         Assert.Equal(Tutorial.TutorialState.GAMEOVER, tutorial.GetState());
         Assert.True(Find("Panel_GameOver").activeSelf);
         Assert.False(Find("Panel_Hud").activeSelf);
+        Run("key Escape", "background", "focus");
+        Assert.Equal(Tutorial.TutorialState.GAMEOVER, tutorial.GetState());
+        Assert.False(Find("Panel_Pause").activeSelf);
     }
 
     [Fact]

@@ -10,8 +10,8 @@ public class WheelTests : Play
     [Fact]
     public void ArrowKeysSpinTheWheelAndSetItsClampedMotionAmount()
     {
-        Run("scene Wheel", "key UpArrow 0.5");
-        Assert.InRange(MotionAmount(), 0.1f, 0.2f);
+        Run("scene Wheel", "key UpArrow 0.5", "wait 0.1");
+        Assert.Equal(20f * 0.5f / 100f, MotionAmount(), 2);
         Assert.Equal(-100f * MotionAmount(), Get<Rigidbody>("Wheel").angularVelocity.x, 3);
 
         Run("key UpArrow 2");
