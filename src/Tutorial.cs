@@ -448,6 +448,10 @@ public class Tutorial : MonoBehaviour {
     }
     public void OnPlay()
     {
+        // Resuming leaves only the pause, so a restart or quit pressed on the pause panel still
+        // loads its scene.
+        if (_state != TutorialState.PAUSE)
+            return;
         AS_Music.UnPause();
         AS_Sfx.UnPause();
         CloseAllPanels();

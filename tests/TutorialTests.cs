@@ -90,7 +90,7 @@ public class TutorialTests : Play
         Run("key Escape", "background", "focus");
         Assert.Equal((0f, Tutorial.TutorialState.PAUSE), (Time.timeScale, Get<Tutorial>("Tutorial").GetState()));
         Assert.True(Find("Panel_Pause").activeSelf);
-        Run("press Tutorial OnQuit", "key Escape", "focus", "wait 0.5");
+        Run("press Tutorial OnQuit", "key Escape", "press Tutorial OnPlay", "focus", "wait 0.5");
         Assert.Equal(("MainMenu", 1f), (Scene, Time.timeScale));
     }
 
