@@ -271,6 +271,7 @@ namespace UnityEngine
     public static class Application
     {
         public static bool isEditor => false;
+        public static string identifier => "com.standin.game";
 
         /// <summary>The game's data folder, with Resources/ in it as in an engine project.</summary>
         public static string dataPath

@@ -121,6 +121,7 @@ namespace UnityEngine
             ["android.content.Intent.ACTION_SEND"] = "android.intent.action.SEND",
             ["android.content.Intent.EXTRA_STREAM"] = "android.intent.extra.STREAM",
             ["android.content.Intent.EXTRA_SUBJECT"] = "android.intent.extra.SUBJECT",
+            ["android.content.Intent.FLAG_GRANT_READ_URI_PERMISSION"] = 1,
             ["com.unity3d.player.UnityPlayer.currentActivity"] = new AndroidJavaObject("android.app.Activity"),
         };
 
@@ -128,7 +129,7 @@ namespace UnityEngine
 
         public T GetStatic<T>(string fieldName) => (T)statics[className + "." + fieldName];
 
-        /// <summary>A static factory, such as Uri.parse: a new object of this class made from the arguments.</summary>
+        /// <summary>A static factory, such as FileProvider.getUriForFile: a new object of this class made from the arguments.</summary>
         public T CallStatic<T>(string methodName, params object[] args) => (T)(object)new AndroidJavaObject(className, args);
     }
 }

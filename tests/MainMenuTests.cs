@@ -144,7 +144,8 @@ public class MainMenuTests : Play
         var shot = Directory.GetFiles(Application.persistentDataPath, "screenshot*.png").Single();
         Assert.Equal((Screen.width, Screen.height), PngSize(shot));
         Assert.Contains("android: startActivity android.content.Intent().setAction(android.intent.action.SEND)" +
-            $".putExtra(android.intent.extra.STREAM, android.net.Uri(file://{shot}))", log);
+            $".putExtra(android.intent.extra.STREAM, androidx.core.content.FileProvider(android.app.Activity(), com.standin.game.fileprovider, java.io.File({shot})))" +
+            ".addFlags(1)", log);
     }
 
     [Fact]
