@@ -315,7 +315,7 @@ public class Tutorial : MonoBehaviour {
                     _timetospawn_hotairballoon = UnityEngine.Random.Range(_hotairballoonSpawnTime.x, _hotairballoonSpawnTime.y);
 
                     // The balloon is created as a child of the chosen spawn point.
-                    GameObject tmpballoon = Instantiate(HotAirBalloons[UnityEngine.Random.Range(0, HotAirBalloons.Count)], HotAirBalloonSpawns[UnityEngine.Random.Range(0, HotAirBalloonSpawns.Count)]) as GameObject;
+                    GameObject tmpballoon = Instantiate(HotAirBalloons[UnityEngine.Random.Range(0, HotAirBalloons.Count)], HotAirBalloonSpawns[UnityEngine.Random.Range(0, HotAirBalloonSpawns.Count)]);
 
                         tmpballoon.GetComponent<AutoMove>().Speed = UnityEngine.Random.Range(_hotairballoonSpeed.x, _hotairballoonSpeed.y);
 
@@ -330,7 +330,7 @@ public class Tutorial : MonoBehaviour {
             {
                 _timetospawn_balloon = UnityEngine.Random.Range(_balloonSpawnTime.x, _balloonSpawnTime.y);
 
-                    GameObject tmpballoon = Instantiate(Balloons[UnityEngine.Random.Range(0, Balloons.Count)], BalloonSpawns[UnityEngine.Random.Range(0, BalloonSpawns.Count)]) as GameObject;
+                    GameObject tmpballoon = Instantiate(Balloons[UnityEngine.Random.Range(0, Balloons.Count)], BalloonSpawns[UnityEngine.Random.Range(0, BalloonSpawns.Count)]);
 
                     tmpballoon.GetComponent<AutoMove>().Speed = UnityEngine.Random.Range(_balloonSpeed.x, _balloonSpeed.y);
 
