@@ -23,7 +23,7 @@ public class FadeImage : MonoBehaviour
     // Use this for initialization
     void Start ()
     {
-        fadeimage = GetComponent<UnityEngine.UI.Image>();
+        fadeimage = GetComponent<Image>();
         waittime = 0;
 	}
 	
