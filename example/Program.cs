@@ -10,7 +10,7 @@ using UnityEngine.UI;
 
 public static class Program
 {
-    const float FrameTime = 1f / 60f;
+    public const float FrameTime = 1f / 60f;
     static readonly int MotionAmount = Shader.PropertyToID("_MotionAmount");
 
     static Program()
@@ -84,7 +84,7 @@ public static class Program
         for (int i = Math.Max(1, (int)MathF.Round(seconds / FrameTime)); i > 0; i--) Engine.Frame(FrameTime);
     }
 
-    static GameObject Find(string name) =>
+    public static GameObject Find(string name) =>
         Engine.Objects().FirstOrDefault(g => g.name == name) ?? throw new ArgumentException($"no object {name} in the scene");
 
     /// <summary>What a UI button does: calls a public method of a script on the object, or SetActive.</summary>

@@ -39,10 +39,10 @@ public abstract class Play
     }
 
     protected static string Scene => SceneManager.GetActiveScene().name;
-    protected static GameObject Find(string name) => Engine.Objects().First(g => g.name == name);
+    protected static GameObject Find(string name) => Program.Find(name);
     protected static T Get<T>(string name) => Find(name).GetComponent<T>();
     protected static GameObject[] Clones(string name) => Engine.Objects().Where(g => g.name == name + "(Clone)").ToArray();
-    protected static void Frame() => Engine.Frame(1f / 60f);
+    protected static void Frame() => Engine.Frame(Program.FrameTime);
 
     /// <summary>The width and height that a PNG's header gives.</summary>
     protected static (int, int) PngSize(string file)
