@@ -165,12 +165,11 @@ namespace UnityEngine
     /// <summary>An axis-aligned box about the object's position; the object's rotation is not applied.</summary>
     public class BoxCollider : Collider
     {
-        public Vector3 center;
         public Vector3 size = new Vector3(1, 1, 1);
 
         internal bool Hit(Ray ray, out float distance)
         {
-            var c = transform.position + center;
+            var c = transform.position;
             float near = 0f, far = float.PositiveInfinity;
             for (int i = 0; i < 3; i++)
             {
